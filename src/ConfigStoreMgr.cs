@@ -39,7 +39,7 @@ internal class ConfigStoreMgr
 					removeDriver		= false,
 					addLognames			= false,
 					removeLognames		= false,
-					onlyCrashIfLocked	= false;
+					ignoreOpenFailure	= false;
 		foreach( string rArg in args )
 			{
 			switch( rArg )
@@ -75,7 +75,7 @@ internal class ConfigStoreMgr
 					removeLognames=true;
 					break;
 				case "-z":
-					onlyCrashIfLocked=true;
+					ignoreOpenFailure=true;
 					break;
 				default:
 					System.Console.WriteLine( "Illegal option flag. Exiting." );
@@ -95,7 +95,7 @@ internal class ConfigStoreMgr
 			showException( e );
 			// With "-z" a store that cannot be opened exits 0, so the installer goes on. Without
 			// it the exit code is 2.
-			return onlyCrashIfLocked ?  0:2;
+			return ignoreOpenFailure ?  0:2;
 			}
 		try
 			{
